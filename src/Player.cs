@@ -222,7 +222,7 @@ public class Player : MonoBehaviour
         // On the second jump, the sword jump shows while rising and the normal jump once falling.
         if (jumps == 2)
         {
-            if (rb.velocity.y < 0)
+            if (velocity.y < 0)
             {
                 ani.SetBool("Jump", true);
                 ani.SetBool("Sword Jump", false);

@@ -8,12 +8,13 @@ namespace TMPro
     {
 
         /// <summary>
-        /// Returning (char)0 rejects the character; on accept the caret moves one place.
+        /// Returning (char)0 rejects the character; on accept the digit is appended and the caret moves one place.
         /// </summary>
         public override char Validate(ref string text, ref int pos, char ch)
         {
             if (ch >= '0' && ch <= '9')
             {
+                text += ch;
                 pos += 1;
                 return ch;
             }
