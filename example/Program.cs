@@ -74,7 +74,6 @@ public static class Program
         playerObject.AddComponent<Controller2D>().collisionMask = 1 << GroundLayer;
         Player player = playerObject.AddComponent<Player>();
         player.hp = 10;
-        player.groundDamping = player.inAirDamping = 0.1f;
         player.attackRange = 1;
         player.hitDamage = 2;
         player.enemyLayer = 1 << EnemyLayer;

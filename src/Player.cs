@@ -293,7 +293,8 @@ public class Player : MonoBehaviour
                 }
             }
             Flip();
-            velocity.x = Mathf.SmoothDamp(velocity.x, horizontalMove * runSpeed, ref velocityXSmoothing, (controller.collisions.below) ? groundDamping : inAirDamping);
+            // Damping is a rate: SmoothDamp takes its inverse, the time in seconds to reach the target speed.
+            velocity.x = Mathf.SmoothDamp(velocity.x, horizontalMove * runSpeed, ref velocityXSmoothing, 1 / ((controller.collisions.below) ? groundDamping : inAirDamping));
         }
         else
         {
