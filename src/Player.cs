@@ -264,16 +264,16 @@ public class Player : MonoBehaviour
         // Crouching drops alpha to 0.4 and sets invisible, which GetInvisible reports.
         if (state == State.Crouch)
         {
-            Color fa = GetComponent<SpriteRenderer>().color;
-            fa.a = .4f;
-            GetComponent<SpriteRenderer>().color = fa;
+            Color color = GetComponent<SpriteRenderer>().color;
+            color.a = .4f;
+            GetComponent<SpriteRenderer>().color = color;
             invisible = true;
         }
         else
         {
-            Color fa = GetComponent<SpriteRenderer>().color;
-            fa.a = 1f;
-            GetComponent<SpriteRenderer>().color = fa;
+            Color color = GetComponent<SpriteRenderer>().color;
+            color.a = 1f;
+            GetComponent<SpriteRenderer>().color = color;
             invisible = false;
         }
 
