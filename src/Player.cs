@@ -294,7 +294,7 @@ public class Player : MonoBehaviour
             }
             Flip();
             // Damping is a rate: SmoothDamp takes its inverse, the time in seconds to reach the target speed.
-            velocity.x = Mathf.SmoothDamp(velocity.x, horizontalMove * runSpeed, ref velocityXSmoothing, 1 / ((controller.collisions.below) ? groundDamping : inAirDamping));
+            velocity.x = Mathf.SmoothDamp(velocity.x, horizontalMove * runSpeed, ref velocityXSmoothing, 1 / (controller.collisions.below ? groundDamping : inAirDamping));
         }
         else
         {
